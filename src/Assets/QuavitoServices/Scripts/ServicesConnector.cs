@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace NordeVia
+{
+    public class ServicesConnector : MonoBehaviour
+    {
+    }
+}

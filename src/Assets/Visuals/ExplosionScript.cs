@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ExplosionScript : MonoBehaviour {
+
+    public void AnimationCompleted()
+    {
+        Destroy(gameObject);
+    }
+}
