@@ -60,12 +60,18 @@ namespace NordeVia
         #region Messages methods
         private static void UnityAppReady()
         {
+            if (Global.services == Services.Quavito && Application.platform == RuntimePlatform.WebGLPlayer)
+            {
+                Application.ExternalCall("UnityAppReady");
+            }
         }
 
         public static void ShowContestForm(int score, Callback callback)
         {
             if(Global.services == Services.Quavito && Application.platform == RuntimePlatform.WebGLPlayer)
             {
+                Quavito.callback = callback;
+                Application.ExternalCall("ShowContestForm", score);
                 return;
             }
             Debug.Log(string.Format("Quavito.ShowContestForm( {0} )", score));
