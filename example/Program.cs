@@ -21,9 +21,10 @@ public static class Program
         }
     }
 
-    // [SCENE] [PLATFORM]
+    // [SCENE] [PLATFORM] [JINGLE]
     public static void Start(params string[] args)
     {
+        Scenes.jingle = args.Length > 2 ? Enum.Parse<Quavito.Jingle>(args[2]) : Quavito.Jingle.Always;
         Application.platform = args.Length > 1 ? Enum.Parse<RuntimePlatform>(args[1]) : RuntimePlatform.LinuxEditor;
         SceneManager.LoadScene(args.Length > 0 ? args[0] : "Quavito");
         Engine.Step(1);
@@ -66,6 +67,9 @@ public static class Program
 public static class Scenes
 {
     private static readonly string[] types = { "Sparrow", "Bluetit", "Goldfinch" };
+
+    // The Quavito scene's jingle setting.
+    public static Quavito.Jingle jingle;
 
     public static void Register()
     {
@@ -165,7 +169,7 @@ public static class Scenes
         Child(animation, "Skip", 7, -4).AddComponent<BoxCollider2D>().size = new Vector2(2, 1);
         Quavito quavito = new GameObject("Quavito").AddComponent<Quavito>();
         quavito.services = Quavito.Services.Quavito;
-        quavito.jingle = Quavito.Jingle.Always;
+        quavito.jingle = Scenes.jingle;
         quavito.jingleAnimation = jingle;
     }
 
