@@ -65,7 +65,10 @@ namespace DG.Tweening
             {
                 started = true;
                 from = getter();
-                to = relative ? from + to : to;
+                if (relative)
+                {
+                    to += from;
+                }
             }
             float p = time / duration;
             switch (ease)

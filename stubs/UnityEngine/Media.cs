@@ -104,8 +104,6 @@ namespace UnityEngine
         public float volume = 1, panStereo;
         public bool playOnAwake = true;
 
-        public bool isPlaying { get; private set; }
-
         public override bool enabled
         {
             get { return base.enabled; }
@@ -130,13 +128,12 @@ namespace UnityEngine
 
         public void Play()
         {
-            isPlaying = true;
             Sound(clip, volume, panStereo);
         }
 
+        // Nothing is heard, so there is nothing to stop.
         public void Stop()
         {
-            isPlaying = false;
         }
 
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
