@@ -82,12 +82,17 @@ public class GameTests
     }
 
     [Fact]
-    public void Preloader_goes_straight_on_with_the_mobile_setting_and_tells_the_page_on_WebGL()
+    public void Preloader_goes_straight_on_without_the_jingle_and_tells_the_page_on_WebGL()
     {
-        Program.Start("Quavito", "LinuxEditor", "Mobile");
+        Program.Start("Quavito", "LinuxPlayer", "Mobile");
         Run("1");
         Assert.Equal("IntroPC", Scene);
         Assert.DoesNotContain("[page]", output.ToString());
+
+        Engine.Reset();
+        Program.Start("Quavito", "Android", "Disabled");
+        Run("2");
+        Assert.Equal("IntroMobile", Scene);
 
         Engine.Reset();
         Program.Start("Quavito", "WebGLPlayer");

@@ -37,7 +37,7 @@ namespace UnityEngine
             }
         }
 
-        // A GameObject outside every scene: it gets no messages and Find does not see it.
+        // A GameObject outside every scene: it gets no messages, its timers never fire and Find does not see it.
         public static GameObject Prefab(string name)
         {
             return new GameObject(name) { prefab = true };
@@ -68,7 +68,7 @@ namespace UnityEngine
                 {
                     if (t.due <= Time.time + 0.001f && timers.Contains(t))
                     {
-                        if (t.owner.gameObject.dead)
+                        if (t.owner.gameObject.dead || t.owner.gameObject.prefab)
                         {
                             timers.Remove(t);
                         }
@@ -207,7 +207,7 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { LinuxEditor, WindowsEditor, OSXEditor, Android, IPhonePlayer, WebGLPlayer }
+    public enum RuntimePlatform { LinuxEditor, WindowsEditor, OSXEditor, LinuxPlayer, WindowsPlayer, OSXPlayer, Android, IPhonePlayer, WebGLPlayer }
 
     public static class Application
     {

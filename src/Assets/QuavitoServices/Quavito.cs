@@ -105,11 +105,18 @@ namespace NordeVia
                     {
                         PlayJingleAnimation();
                     }
+                    else
+                    {
+                        SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex + 1);
+                    }
                     break;
                 //cases with jingle only when always enabled
                 case RuntimePlatform.WindowsEditor:
                 case RuntimePlatform.LinuxEditor:
                 case RuntimePlatform.OSXEditor:
+                case RuntimePlatform.WindowsPlayer:
+                case RuntimePlatform.LinuxPlayer:
+                case RuntimePlatform.OSXPlayer:
                     if (jingle == Jingle.Always)
                     {
                         PlayJingleAnimation();
@@ -136,8 +143,7 @@ namespace NordeVia
         {
             if (jingleAnimation)
             {
-                Instantiate(jingleAnimation);
-                jingleAnimation.GetComponent<JingleAnimation>().StartAnimation();
+                Instantiate(jingleAnimation).GetComponent<JingleAnimation>().StartAnimation();
             }
             else
             {
