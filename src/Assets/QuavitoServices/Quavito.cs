@@ -52,7 +52,7 @@ namespace NordeVia
 
         private void ContestFormClosed()
         {
-            Debug.Log(string.Format("Unity: Quavito.ContestFormClosed()"));
+            Debug.Log("Unity: Quavito.ContestFormClosed()");
             callback();
         }
         #endregion

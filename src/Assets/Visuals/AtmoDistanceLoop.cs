@@ -25,7 +25,7 @@ public class AtmoDistanceLoop : MonoBehaviour
         {
             if (transform.position.x - mainCamera.transform.position.x < 8f)
             {
-                audioSource.enabled = (true);
+                audioSource.enabled = true;
             }
         }
 

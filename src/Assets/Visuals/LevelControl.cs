@@ -51,7 +51,7 @@ public class LevelControl : MonoBehaviour {
                 for (int i = 0; i < nest.transform.childCount; i++)
                 {
                     GameObject bird = nest.transform.GetChild(i).gameObject;
-                    bird.SetActive((bird.name) == birdType);
+                    bird.SetActive(bird.name == birdType);
                 }
             }
         }
@@ -65,9 +65,9 @@ public class LevelControl : MonoBehaviour {
         //find bird after leader
         for (int i = 0; i < birds.transform.childCount; i++)
         {
-            if (birds.transform.GetChild(i).gameObject.transform.position.x >= Camera.main.transform.position.x - destroyLimitX)
+            if (birds.transform.GetChild(i).position.x >= Camera.main.transform.position.x - destroyLimitX)
             {
-                if (birds.transform.GetChild(i).gameObject.transform.position.x <= Camera.main.transform.position.x + destroyLimitX)
+                if (birds.transform.GetChild(i).position.x <= Camera.main.transform.position.x + destroyLimitX)
                 {
                     GameObject bird = birds.transform.GetChild(i).gameObject;
                     float birdPos = bird.transform.position.x;

@@ -28,7 +28,7 @@ namespace NordeVia.Animation
             RaycastHit2D hit = Physics2D.Raycast(coordinates, new Vector2(0, 0));
             if (hit.collider != null)
             {
-                if (hit.collider.transform == FindObjectOfType<AnimationHandler>().transform.GetChild(0).transform)
+                if (hit.collider.transform == FindObjectOfType<AnimationHandler>().transform.GetChild(0))
                 {
                     // Animace byla přeskočena
                     CancelInvoke();
